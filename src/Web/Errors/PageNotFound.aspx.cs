@@ -1,0 +1,11 @@
+using System;
+using System.Web.UI;
+
+namespace CDN.Web.Errors
+{
+    public class PageNotFound : Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        { }
+    }
+}

@@ -1,0 +1,38 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Net;
+using System.IO;
+
+namespace CDN.proxy
+{
+    public partial class proxy : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+            String url = null;
+            try{
+                url = HttpUtility.UrlDecode(Request.QueryString["src"].ToString());   
+            }catch(Exception e1){
+                Response.Write("No se ha especificado el recurso");
+            }
+            Uri uri;
+            if (!string.IsNullOrWhiteSpace(url)
+                && Uri.TryCreate(url, UriKind.Absolute, out uri)
+                && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)){
+                    HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
+                    request.Method = "GET";
+                    HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse();
+                    if (webResponse.StatusCode.ToString().ToLower() == "ok"){
+                        String mimeType = webResponse.ContentType;
+                        Stream reader = webResponse.GetResponseStream();
+                        StreamReader sr = new StreamReader(reader);
+                        Response.ContentType = mimeType;
+                        Response.Write(sr.ReadToEnd());
+                    }
+            }
+        }        
+    }
+}
