@@ -53,6 +53,16 @@ namespace CDN.Web
         }
     }
 
+    public class BotData<T>
+    {
+        public BotData(T url)
+        {
+            Url = url;
+        }
+
+        public T Url { get; }
+    }
+
     public class ContactPresenter : Presenter<IContactView>
     {
         public ContactPresenter(IContactView view)
@@ -63,5 +73,9 @@ namespace CDN.Web
     public class ContactViewModel
     {
 
+    }
+
+    public interface IContactView : IView<ContactViewModel>
+    {
     }
 }

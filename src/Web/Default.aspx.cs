@@ -24,4 +24,8 @@ namespace CDN.Web
     {
 
     }
+
+    public interface IDefaultView : IView<DefaultViewModel>
+    {
+    }
 }

@@ -88,4 +88,8 @@ namespace CDN.Web
     {
 
     }
+
+    public interface IFilesView : IView<FilesViewModel>
+    {
+    }
 }

@@ -2,7 +2,6 @@ using Microsoft.AspNet.Identity;
 using Owin;
 
 using Microsoft.Owin;
-using Microsoft.Owin.Extensions;
 using Microsoft.Owin.Security.Cookies;
 
 using System;

@@ -58,4 +58,8 @@ namespace CDN.Web.Account
     {
 
     }
+
+    public interface ILoginView : IView<LoginViewModel>
+    {
+    }
 }

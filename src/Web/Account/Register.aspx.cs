@@ -66,4 +66,8 @@ namespace CDN.Web.Account
     {
 
     }
+
+    public interface IRegisterView : IView<RegisterViewModel>
+    {
+    }
 }
