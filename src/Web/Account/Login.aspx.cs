@@ -18,7 +18,7 @@ namespace CDN.Web.Account
         {
             if (User.Identity.IsAuthenticated)
             {
-                Response.Redirect("~/Errors/Unauthorized");
+                Response.Redirect("~/Errors/Unauthorized.aspx");
             }
         }
 
