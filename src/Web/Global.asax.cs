@@ -12,7 +12,7 @@ namespace CDN.Web
         {
             try
             {
-                Server.Transfer("Errors/InternalServerError.aspx", false);
+                Server.Transfer("~/Errors/InternalServerError.aspx", false);
             }
             catch
             {
