@@ -37,16 +37,18 @@ public class PageTests(Site site)
         using var server = new HttpListener();
         server.Prefixes.Add("http://127.0.0.1:5082/");
         server.Start();
+        byte[] image = [137, 80, 78, 71, 13, 10, 26, 10, 0, 255];
         _ = Task.Run(async () =>
         {
             var context = await server.GetContextAsync();
-            context.Response.ContentType = "text/plain";
-            await context.Response.OutputStream.WriteAsync("proxied body"u8.ToArray());
+            context.Response.ContentType = "image/png";
+            await context.Response.OutputStream.WriteAsync(image);
             context.Response.Close();
         });
         var response = await new HttpClient().GetAsync($"http://{Site.Endpoint}/proxy/proxy.aspx?src={WebUtility.UrlEncode("http://127.0.0.1:5082/x")}");
-        Assert.StartsWith("proxied body", await response.Content.ReadAsStringAsync());
-        Assert.Equal("text/plain", response.Content.Headers.ContentType.MediaType);
+        Assert.Equal(image, await response.Content.ReadAsByteArrayAsync());
+        Assert.Equal("image/png", response.Content.Headers.ContentType.MediaType);
+        Assert.DoesNotContain("<h1>CDN</h1>", await new Browser().Get("proxy/proxy.aspx?src=" + WebUtility.UrlEncode($"http://{Site.Endpoint}/Default.aspx")));
 
         Assert.StartsWith("No se ha especificado el recurso", await new Browser().Get("proxy/proxy.aspx"));
         var secret = Path.GetTempFileName();

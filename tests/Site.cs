@@ -20,6 +20,7 @@ public sealed class Site : IDisposable
         var start = new ProcessStartInfo("bash", Path.Combine(root, "start.sh")) { RedirectStandardOutput = true, RedirectStandardError = true };
         start.Environment["CDN_ENDPOINT"] = Endpoint;
         start.Environment["BOT_ENDPOINT"] = "127.0.0.1:5081";
+        start.Environment["PROXY_HOSTS"] = "127.0.0.1:5082";
         _process = Process.Start(start);
         _process.OutputDataReceived += (_, e) => { lock (_output) _output.AppendLine(e.Data); };
         _process.ErrorDataReceived += (_, e) => { lock (_output) _output.AppendLine(e.Data); };

@@ -21,16 +21,18 @@ namespace CDN.proxy
             Uri uri;
             if (!string.IsNullOrWhiteSpace(url)
                 && Uri.TryCreate(url, UriKind.Absolute, out uri)
-                && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)){
+                && (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps)
+                && Array.IndexOf((Environment.GetEnvironmentVariable("PROXY_HOSTS") ?? "").Split(','), uri.Authority) >= 0){
                     HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
                     request.Method = "GET";
-                    HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse();
-                    if (webResponse.StatusCode.ToString().ToLower() == "ok"){
-                        String mimeType = webResponse.ContentType;
-                        Stream reader = webResponse.GetResponseStream();
-                        StreamReader sr = new StreamReader(reader);
-                        Response.ContentType = mimeType;
-                        Response.Write(sr.ReadToEnd());
+                    using (HttpWebResponse webResponse = (HttpWebResponse)request.GetResponse()){
+                        if (webResponse.StatusCode.ToString().ToLower() == "ok"){
+                            String mimeType = webResponse.ContentType;
+                            Stream reader = webResponse.GetResponseStream();
+                            Response.ContentType = mimeType;
+                            reader.CopyTo(Response.OutputStream);
+                            Response.End();
+                        }
                     }
             }
         }        
