@@ -27,15 +27,18 @@ namespace CDN.Web
             if (User.Identity.IsAuthenticated)
             {
                 var username = User.Identity.Name;
-                if (!_files.ContainsKey(username))
+                lock (_files)
                 {
-                    _files[username] = new List<FileData>();
-                }
+                    if (!_files.ContainsKey(username))
+                    {
+                        _files[username] = new List<FileData>();
+                    }
 
-                ListView1.DataSource = _files[username];
-                if (_files[username].Count > 0)
-                {
-                    ListView1.DataBind();
+                    ListView1.DataSource = _files[username];
+                    if (_files[username].Count > 0)
+                    {
+                        ListView1.DataBind();
+                    }
                 }
             }
             else
@@ -60,13 +63,16 @@ namespace CDN.Web
                     FileName = FileUpload1.FileName ?? "default-filename.bin",
                     Data = "data:application/octet-stream;base64," + Convert.ToBase64String(FileUpload1.FileBytes)
                 };
-                if (!_files.ContainsKey(username))
+                lock (_files)
                 {
-                    _files[username] = new List<FileData>();
+                    if (!_files.ContainsKey(username))
+                    {
+                        _files[username] = new List<FileData>();
+                    }
+                    _files[username].Add(file);
+                    ListView1.DataSource = _files[username];
+                    ListView1.DataBind();
                 }
-                _files[username].Add(file);
-                ListView1.DataSource = _files[username];
-                ListView1.DataBind();
 
                 ErrorMessage.Text = "File upload successful.";
             }
