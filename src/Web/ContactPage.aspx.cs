@@ -14,6 +14,7 @@ namespace CDN.Web
     {
         protected Literal ErrorMessage;
         protected TextBox LinkText;
+        private static readonly HttpClient _client = new HttpClient();
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -29,14 +30,13 @@ namespace CDN.Web
 
                     // Send link to admin.
 
-                    var client = new HttpClient();
                     var botEndpoint = Environment.GetEnvironmentVariable("BOT_ENDPOINT");
                     var visitEndpoint = "http://" + botEndpoint + "/visit";
                     var cdnEndpoint = Environment.GetEnvironmentVariable("CDN_ENDPOINT");
                     var botRequest = new BotData<string>("http://" + cdnEndpoint + link);
                     var content = new StringContent(JsonConvert.SerializeObject(botRequest), Encoding.UTF8, "application/json");
 
-                    client.PostAsync(visitEndpoint, content).Wait();
+                    _client.PostAsync(visitEndpoint, content).Wait();
                 }
                 else
                 {
